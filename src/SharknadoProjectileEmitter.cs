@@ -305,7 +305,7 @@ class SharknadoProjectileEmitter : EnemyProjectileEmitter
             _projectileList.Add(newestProtoProjectile);
             EnemyProjectile newestProtoTypeProjectile = new EnemyProjectile(new Sprite(_sharkProjectile), _projectileAnimationLength, 200f);
             newestProtoTypeProjectile.Initialize();
-            newestProtoTypeProjectile.SetSettings(position, 215f, new Vector2f(2f, -2f));
+            newestProtoTypeProjectile.SetSettings(position, 225f, new Vector2f(2f, -2f));
             _projectileList.Add(newestProtoTypeProjectile);
         }
         else {
