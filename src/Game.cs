@@ -9,7 +9,6 @@ using SFML.System;
 class Game
 {
     private RenderWindow window;
-    private View view;
 
     private GameStateManager gameStateManager;
     private MainMenu mainMenu;
@@ -52,8 +51,7 @@ class Game
     {
         window = new RenderWindow(new VideoMode(600, 900), "AlbeMex", Styles.Close);
         // every class places its things around the origin
-        view = new View(new Vector2f(0, 0), new Vector2f(600, 900));
-        window.SetView(view);
+        window.SetView(new View(new Vector2f(0, 0), new Vector2f(600, 900)));
         window.Closed += (sender, e) => window.Close();
         InputManager.Instance.Init(window);
 

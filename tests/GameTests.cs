@@ -24,10 +24,8 @@ public class GameTests : IDisposable
     // New Game, then Level 01, then the fade into the level
     void StartLevel1()
     {
-        Play.Press(Keyboard.Key.Enter);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.Enter);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.Enter);
+        Play.Press(game, Keyboard.Key.Enter);
         Play.Until(game, () => Play.State(game) == GameState.Level01);
     }
 
@@ -101,8 +99,7 @@ public class GameTests : IDisposable
         StartLevel1();
         Boss.GetProjectileEmitter().GetProjectileList().Add(StillShot(new Vector2f(0f, 0f)));
 
-        Play.Press(Keyboard.Key.Space);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.Space);
 
         Assert.Empty(Boss.GetProjectileEmitter().GetProjectileList());
         Assert.Single(Hud.GetPlayerBombsList());
@@ -116,22 +113,17 @@ public class GameTests : IDisposable
         // the pause key answers 1.5 s after the player starts
         Thread.Sleep(1600);
 
-        Play.Press(Keyboard.Key.Escape);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.Escape);
         Assert.Equal(GameState.PauseMenu, Play.State(game));
 
-        Play.Press(Keyboard.Key.Enter);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.Enter);
         Assert.Equal(GameState.Level01, Play.State(game));
         Assert.Same(player, Player);
 
-        Play.Press(Keyboard.Key.Escape);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.S);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.S);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.Enter);
+        Play.Press(game, Keyboard.Key.Escape);
+        Play.Press(game, Keyboard.Key.S);
+        Play.Press(game, Keyboard.Key.S);
+        Play.Press(game, Keyboard.Key.Enter);
         Play.Until(game, () => Play.State(game) == GameState.MainMenu);
     }
 
@@ -144,8 +136,7 @@ public class GameTests : IDisposable
         // the restart key answers 3 s after the player starts
         Thread.Sleep(3000);
 
-        Play.Press(Keyboard.Key.R);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.R);
 
         Assert.NotSame(player, Player);
         Assert.Equal(0, Hud.GetScore());
@@ -179,18 +170,14 @@ public class GameTests : IDisposable
     {
         File.WriteAllLines("assets/unlockedLevels.txt", new[] { "True", "False", "True", "False", "False" });
         Play.Get<MainMenu>(game, "mainMenu").UpdateHighscore();
-        Play.Press(Keyboard.Key.Enter);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.S);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.Enter);
+        Play.Press(game, Keyboard.Key.S);
 
-        Play.Press(Keyboard.Key.Enter);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.Enter);
         Assert.Null(Play.Get<GameState?>(game, "nextScene"));
 
-        Play.Press(Keyboard.Key.S);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.Enter);
+        Play.Press(game, Keyboard.Key.S);
+        Play.Press(game, Keyboard.Key.Enter);
         Play.Until(game, () => Play.State(game) == GameState.Level03);
         Assert.IsType<Kraken>(Boss);
     }
@@ -198,12 +185,9 @@ public class GameTests : IDisposable
     [Fact]
     public void QuitGameClosesTheWindow()
     {
-        Play.Press(Keyboard.Key.S);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.S);
-        Play.Frame(game);
-        Play.Press(Keyboard.Key.Enter);
-        Play.Frame(game);
+        Play.Press(game, Keyboard.Key.S);
+        Play.Press(game, Keyboard.Key.S);
+        Play.Press(game, Keyboard.Key.Enter);
 
         Assert.False(Play.Get<RenderWindow>(game, "window").IsOpen);
     }

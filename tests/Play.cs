@@ -30,10 +30,12 @@ static class Play
         throw new MissingFieldException(owner.GetType().Name, field);
     }
 
-    public static void Press(Keyboard.Key key)
+    // Presses and releases the key, then plays the frame that reads it
+    public static void Press(Game game, Keyboard.Key key)
     {
         Handler("OnKeyDown").Invoke(InputManager.Instance, new object[] { null, new KeyEventArgs(key) });
         Handler("OnKeyUp").Invoke(InputManager.Instance, new object[] { null, new KeyEventArgs(key) });
+        Frame(game);
     }
 
     static MethodInfo Handler(string name)
