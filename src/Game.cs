@@ -22,7 +22,7 @@ class Game
     private Background background;
     private Player player;
     private Boss boss;
-    private int playerStages;
+    private int playerStages; //how many Evolutions values the score has reached
 
     //the scene to switch to once the screen has faded out
     private GameState? nextScene;
@@ -108,7 +108,8 @@ class Game
                 mainMenu.GetMenuTheme().Loop = true;
                 mainMenu.GetMenuTheme().Play();
             }
-            else if (IsLevel(gameStateManager.GetCurrentState()))
+            // the first entries of GameState are the levels
+            else if (gameStateManager.GetCurrentState() <= GameState.Level05)
             {
                 mainMenu.GetMenuTheme().Stop();
             }
@@ -359,10 +360,5 @@ class Game
             StartLevel(scene);
             gameStateManager.AddState(scene);
         }
-    }
-
-    private static bool IsLevel(GameState state)
-    {
-        return state <= GameState.Level05;
     }
 }
