@@ -192,7 +192,8 @@ class Endscreen
 
     void PumpScore()
     {
-        score += 10;
+        // Clamped before the text is set, so the last step shows the real score
+        score = System.Math.Min(score + 10, scoreLimit);
 
         _textList[1].DisplayedString = "Score: " + score.ToString();
         // Re-centred after each string change so the text stays centred as it widens.

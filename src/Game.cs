@@ -293,9 +293,11 @@ class Game
         else if (boss.GetHealth() <= 0 || player.GetPlayerHealth() <= 0)
         {
             hud.SetAlarmDone(true);
+            // the endscreen shows the best from before this run, to announce a new one
+            int highscore = hud.GetHighscore();
             hud.WriteHighscore();
             endscreen.Initialize();
-            endscreen.LoadData(hud.GetHighscore(), hud.GetScore());
+            endscreen.LoadData(highscore, hud.GetScore());
             gameStateManager.AddState(GameState.Endscreen);
         }
     }

@@ -213,8 +213,7 @@ class HUD : GameObject
                     _highscoreData.Add(line);
                 }
             }
-            // readHighscore still holds the value read at Initialize, so the displayed highscore
-            // text only changes after the next Initialize.
+            readHighscore = _highscoreData[_currentlySelectedHighscore];
             UpdateHighscore();
         }
         UpdateScore();

@@ -150,18 +150,22 @@ public class GameTests : IDisposable
         File.WriteAllLines("assets/highscore.txt", new[] { "0", "0", "0", "0", "0" });
         File.WriteAllLines("assets/unlockedLevels.txt", new[] { "True", "False", "False", "False", "False" });
         StartLevel1();
-        Hud.AddScore(500);
+        Hud.AddScore(505);
         Boss.DamageBoss(30000);
 
         Play.Frame(game);
 
         Assert.Equal(GameState.Endscreen, Play.State(game));
-        Assert.Equal("500", File.ReadAllLines("assets/highscore.txt")[0]);
+        Assert.Equal("505", File.ReadAllLines("assets/highscore.txt")[0]);
         Assert.Equal("True", File.ReadAllLines("assets/unlockedLevels.txt")[1]);
+        Assert.Equal(505, Hud.GetHighscore());
 
         Play.Until(game, () => Play.State(game) == GameState.MainMenu);
+        // the score counted up in steps of 10 stops at the real score, and beat the old best of 0
+        List<string> endTexts = Play.Get<List<Text>>(Play.Get<Endscreen>(game, "endscreen"), "_textList").ConvertAll(text => text.DisplayedString);
+        Assert.Equal(new[] { "Highscore: 0", "Score: 505", "New Highscore: 505" }, endTexts);
         MainMenu menu = Play.Get<MainMenu>(game, "mainMenu");
-        Assert.Equal("Highscore: 500", Play.Get<Text>(menu, "level01Highscore").DisplayedString);
+        Assert.Equal("Highscore: 505", Play.Get<Text>(menu, "level01Highscore").DisplayedString);
         Assert.True(Play.Get<List<bool>>(menu, "_levelUnlockedList")[1]);
     }
 
