@@ -86,7 +86,8 @@ class PlayerProjectileEmitter : GameObject
 
     public override void Draw(RenderWindow window)
     {
-        foreach (PlayerProjectile p in _projectileList)
+        // A copy is walked, so every shot that has left is removed in the same frame.
+        foreach (PlayerProjectile p in _projectileList.ToArray())
         {
             p.Draw(window);
 
@@ -98,9 +99,6 @@ class PlayerProjectileEmitter : GameObject
                p.GetSprite().Position.Y < -window.Size.Y / 2 - outerBorderDeletion *2)
             {
                 _projectileList.Remove(p);
-                // Removing from a list that is being enumerated makes the next step throw.
-                // Breaking out means at most one shot is culled per frame.
-                break;
             }
         }
     }
@@ -320,13 +318,12 @@ class PlayerProjectileEmitter : GameObject
     private void CheckForDeletion()
     {
         // ProjectileCollide starts this stopwatch, so a shot that hit something is removed 40 ms
-        // later. As in Draw, only one shot is removed per frame.
-        foreach (PlayerProjectile p in _projectileList)
+        // later. As in Draw, a copy is walked, so all such shots go in the same frame.
+        foreach (PlayerProjectile p in _projectileList.ToArray())
         {
             if(p.GetStopwatch().ElapsedMilliseconds > 40)
             {
                 _projectileList.Remove(p);
-                break;
             }
         }
     }

@@ -58,6 +58,33 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void EveryPlayerShotThatLeftTheScreenOrEndedItsHitGoesInOneFrame()
+    {
+        StartLevel1();
+        PlayerProjectileEmitter emitter = Player.GetPlayerEmitter();
+        List<PlayerProjectile> spent = new List<PlayerProjectile>();
+        for (int i = 0; i < 3; i++)
+        {
+            PlayerProjectile gone = new PlayerProjectile(true);
+            gone.Initialize();
+            gone.SetSettings(new Vector2f(0f, -800f), 0f, new Vector2f(0f, -1f));
+            PlayerProjectile hit = new PlayerProjectile(true);
+            hit.Initialize();
+            hit.SetSettings(new Vector2f(0f, 0f), 0f, new Vector2f(0f, -1f));
+            emitter.ProjectileCollide(hit, new Vector2f(0f, 0f));
+            spent.Add(gone);
+            spent.Add(hit);
+        }
+        emitter.GetProjectileList().AddRange(spent);
+        // a hit shot goes 40 ms after its hit
+        Thread.Sleep(50);
+
+        Play.Frame(game);
+
+        Assert.DoesNotContain(emitter.GetProjectileList(), spent.Contains);
+    }
+
+    [Fact]
     public void ABossShotLowersThePlayersHealthAndIsRemoved()
     {
         StartLevel1();
