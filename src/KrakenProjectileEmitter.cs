@@ -32,6 +32,8 @@ internal class KrakenProjectileEmitter : EnemyProjectileEmitter
 
     bool attackNearlyDone;
 
+    int tornadoMark; //the next 750 ms mark of attack move 1
+
 
     public KrakenProjectileEmitter(Vector2f playerTarget, Texture projectileTexture, int projectileAnimationLength, int projectileInterval)
         : base(playerTarget, projectileTexture, projectileAnimationLength, projectileInterval, 200f)
@@ -62,14 +64,14 @@ internal class KrakenProjectileEmitter : EnemyProjectileEmitter
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(-3f, 1f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(-2f, 1f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(-1f, 1f)));
-        sharknadoVectors.Add(Utils.Normalize(new Vector2f(-3f, 3f)));
+        sharknadoVectors.Add(Utils.Normalize(new Vector2f(-3f, 2f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(-2f, 3f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(-1f, 3f)));
 
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(3f, 1f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(2f, 1f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(1f, 1f)));
-        sharknadoVectors.Add(Utils.Normalize(new Vector2f(3f, 3f)));
+        sharknadoVectors.Add(Utils.Normalize(new Vector2f(3f, 2f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(2f, 3f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(1f, 3f)));
         sharknadoVectors.Add(Utils.Normalize(new Vector2f(0f, 1f)));
@@ -203,23 +205,22 @@ internal class KrakenProjectileEmitter : EnemyProjectileEmitter
         {
             ResetAttack();
 
-            // Fires only on frames where the elapsed time is an exact multiple of 750 ms. The shot
-            // count therefore depends on frame timing, and several frames within the same
-            // millisecond can each fire.
-            if (projectileDownTimeSW.ElapsedMilliseconds % 750 == 0 && wavePool["wave01"] == false )
+            // Fires once on each 750 ms mark, on the first frame that reaches it, whatever the
+            // frame rate.
+            if (projectileDownTimeSW.ElapsedMilliseconds >= tornadoMark && wavePool["wave01"] == false )
             {
                 EnemyProjectile enemyProjectile = new EnemyProjectile(new Sprite(_sharknadoProjectile), _projectileAnimationLength, 450f, true);
                 enemyProjectile.Initialize();
                 enemyProjectile.SetSettings(position, 0f, sharknadoVectors[rnd.Next(sharknadoVectors.Count)]);
                 _projectileList.Add(enemyProjectile);
 
-                // The shots keep coming on each 750 ms mark until one lands after 3000 ms has
-                // passed.
-                if(projectileDownTimeSW.ElapsedMilliseconds > 3000f)
+                // The shots keep coming on each 750 ms mark until the first mark after 3000 ms.
+                if(tornadoMark > 3000)
                 {
                     wavePool["wave01"] = true;
                     attackNearlyDone = true;
                 }
+                tornadoMark += 750;
             }
 
             if (projectileDownTimeSW.ElapsedMilliseconds > 4500 && wavePool["wave02"] == false)
@@ -483,12 +484,13 @@ internal class KrakenProjectileEmitter : EnemyProjectileEmitter
     {
         if (resetAttack)
         {
-            var wavePoolCopy = wavePool;
+            var wavePoolCopy = new Dictionary<string, bool>(wavePool);
 
             foreach (KeyValuePair<string, bool> wave in wavePoolCopy)
             {
                 wavePool[wave.Key] = false;
             }
+            tornadoMark = 0;
 
             resetAttack = false;
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using SFML.Graphics;
 using SFML.System;
 using Xunit;
@@ -116,6 +117,20 @@ public class EmitterTests : IDisposable
             Vector2f step = shot.GetSprite().Position - start;
             Assert.Contains(directions, direction => MathF.Abs(direction.X - step.X) < 0.001f && MathF.Abs(direction.Y - step.Y) < 0.001f);
         }
+    }
+
+    [Fact]
+    public void KrakenTornadoesComeOnEachMarkOfTheirMoveWhateverTheFrameRate()
+    {
+        KrakenProjectileEmitter emitter = new KrakenProjectileEmitter(new Vector2f(0, 300), Texture("KrakenProjectile"), 4, 1000);
+        emitter.Initialize();
+
+        // a frame every 7 ms or so, which rarely lands on a whole 750 ms mark
+        List<int> shots = RunAttack(emitter, 1, () => Thread.Sleep(7));
+
+        // one at 0 ms and at each mark up to the first after 3000 ms, which tells the boss
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, shots);
+        Assert.True(emitter.GetNearlyAttackFinished());
     }
 
     [Fact]
