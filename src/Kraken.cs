@@ -16,8 +16,8 @@ internal class Kraken : Boss
 
     private List<string> _attackPatterns;
 
-    private int[]? preEnrageAttackOdds;
-    private int[]? postEnrageAttackOdds;
+    private int[] preEnrageAttackOdds;
+    private int[] postEnrageAttackOdds;
 
     bool _attackIsFinished;
 
