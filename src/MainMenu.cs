@@ -19,7 +19,7 @@ class MainMenu
 
     //buttons
     Button startGameButton;
-    Button creditButton;
+    Button controlsButton;
     Button quitGameButton;
 
     //level selection
@@ -193,11 +193,11 @@ class MainMenu
 
         // Each button sits one button height plus the gap below the previous one, e.g. 60, 150,
         // 240.
-        creditButton = new Button("Controls", new Vector2f(0,startGameButton.Position.Y + buttonHeight + buttonDistance), new Vector2f(buttonWidth, buttonHeight),
+        controlsButton = new Button("Controls", new Vector2f(0,startGameButton.Position.Y + buttonHeight + buttonDistance), new Vector2f(buttonWidth, buttonHeight),
             backgroundColor, textColor, characterSize, font, _renderWindow);
-        _buttonList.Add(creditButton);
+        _buttonList.Add(controlsButton);
 
-        quitGameButton = new Button("Quit Game", new Vector2f(0, creditButton.Position.Y + buttonHeight + buttonDistance), new Vector2f(buttonWidth, buttonHeight),
+        quitGameButton = new Button("Quit Game", new Vector2f(0, controlsButton.Position.Y + buttonHeight + buttonDistance), new Vector2f(buttonWidth, buttonHeight),
            backgroundColor, textColor, characterSize, font, _renderWindow);
         _buttonList.Add(quitGameButton);
 
@@ -539,7 +539,7 @@ class MainMenu
         _highscoreList.Clear();
         _buttonList.Clear();
         _buttonList.Add(startGameButton);
-        _buttonList.Add(creditButton);
+        _buttonList.Add(controlsButton);
         _buttonList.Add(quitGameButton);
     }
 
