@@ -14,8 +14,8 @@ public static class DrawObjects
     static void DrawLine(Vector2f startPoint, Vector2f endPoint, Color color, RenderWindow window)
     {
         VertexArray point = new VertexArray(PrimitiveType.Lines);
-        point.Append(new Vertex(new Vector2f(startPoint.X, startPoint.Y), color));
-        point.Append(new Vertex(new Vector2f(endPoint.X, endPoint.Y), color));
+        point.Append(new Vertex(startPoint, color));
+        point.Append(new Vertex(endPoint, color));
         window.Draw(point);
     }
     static void DrawMenuLine(Vector2f position, Vector2f size, Color color, RenderWindow window)

@@ -182,7 +182,7 @@ class Endscreen
 
 
         newHighscoreDisplay = new Text("New Highscore: " + scoreLimit.ToString(), font, (uint)(_characterSize * 1.3));
-        newHighscoreDisplay.Origin = new Vector2f((float)newHighscoreDisplay.GetGlobalBounds().Width / 2, (float)newHighscoreDisplay.GetGlobalBounds().Height / 2);
+        newHighscoreDisplay.Origin = new Vector2f(newHighscoreDisplay.GetGlobalBounds().Width / 2, newHighscoreDisplay.GetGlobalBounds().Height / 2);
         // Resulting positions: best score at y -50, score at 0, new best at 35.
         newHighscoreDisplay.Position = scoreDisplay.Position + new Vector2f(0, (float)(textDistance * 0.7));
         newHighscoreDisplay.FillColor = new Color(255, 215, 0);
@@ -197,7 +197,7 @@ class Endscreen
 
         _textList[1].DisplayedString = "Score: " + score.ToString();
         // Re-centred after each string change so the text stays centred as it widens.
-        _textList[1].Origin = new Vector2f((float)scoreDisplay.GetGlobalBounds().Width / 2, (float)scoreDisplay.GetGlobalBounds().Height / 2);
+        _textList[1].Origin = new Vector2f(scoreDisplay.GetGlobalBounds().Width / 2, scoreDisplay.GetGlobalBounds().Height / 2);
         _textList[1].Position = highscoreDisplay.Position + new Vector2f(0, textDistance);
 
         if (score >= scoreLimit)
@@ -211,7 +211,7 @@ class Endscreen
     void ScoreDisplay()
     {
         scoreDisplay = new Text("Score: " + score.ToString(), font, _characterSize);
-        scoreDisplay.Origin = new Vector2f((float)scoreDisplay.GetGlobalBounds().Width / 2, (float)scoreDisplay.GetGlobalBounds().Height / 2);
+        scoreDisplay.Origin = new Vector2f(scoreDisplay.GetGlobalBounds().Width / 2, scoreDisplay.GetGlobalBounds().Height / 2);
         scoreDisplay.Position = highscoreDisplay.Position + new Vector2f(0, textDistance);
         scoreDisplay.FillColor = Color.White;
         scoreDisplay.OutlineColor = Color.Black;
@@ -221,7 +221,7 @@ class Endscreen
     void HighscoreDisplay()
     {
         highscoreDisplay = new Text("Highscore: " + highscore.ToString(), font, (uint)(_characterSize * 1.2));
-        highscoreDisplay.Origin = new Vector2f((float)highscoreDisplay.GetGlobalBounds().Width / 2, (float)highscoreDisplay.GetGlobalBounds().Height / 2);
+        highscoreDisplay.Origin = new Vector2f(highscoreDisplay.GetGlobalBounds().Width / 2, highscoreDisplay.GetGlobalBounds().Height / 2);
         highscoreDisplay.Position = new Vector2f(0, -textDistance);
         highscoreDisplay.FillColor = new Color(225, 50, 50);
         highscoreDisplay.OutlineColor = Color.Black;

@@ -350,7 +350,7 @@ class HUD : GameObject
             String line;
             while ((line = sr.ReadLine()) != null)
             {
-                if (line.ToString() == "True")
+                if (line == "True")
                 {
                     _levelUnlockedList.Add(true);
                 }

@@ -149,7 +149,7 @@ class MainMenu
             string str;
             while ((str = reader.ReadLine()) != null)
             {
-                if(str.ToString() == "True")
+                if(str == "True")
                 {
                     _levelUnlockedList.Add(true);
                 }
@@ -206,7 +206,7 @@ class MainMenu
             backgroundColor, textColor, characterSize, font, _renderWindow);
         // The score string is shown as read, with no parsing, so any text in the file appears
         // verbatim.
-        level01Highscore = new Text("Highscore: " + _highscoreData[0], font, (uint)(characterSize / 2));
+        level01Highscore = new Text("Highscore: " + _highscoreData[0], font, characterSize / 2);
         level01Highscore.Origin = new Vector2f(level01Highscore.GetGlobalBounds().Width / 2, level01Highscore.GetGlobalBounds().Height / 2);
         // Places the score above the button's centre by one and a half character heights, e.g. 20
         // * 1.5 = 30 units.
@@ -230,7 +230,7 @@ class MainMenu
            grayBackground, grayedOut, characterSize, font, _renderWindow);
         }
 
-        level02Highscore = new Text("Highscore: " + _highscoreData[1], font, (uint)(characterSize / 2));
+        level02Highscore = new Text("Highscore: " + _highscoreData[1], font, characterSize / 2);
         level02Highscore.Origin = new Vector2f(level02Highscore.GetGlobalBounds().Width / 2, level02Highscore.GetGlobalBounds().Height / 2);
         level02Highscore.Position = new Vector2f(level02Button.Position.X, level02Button.Position.Y - (level02Highscore.CharacterSize * 1.5f));
         level02Highscore.FillColor = new Color((byte)(level02Button.TextColor.R * 0.7f), (byte)(level02Button.TextColor.G * 0.7f), (byte)(level02Button.TextColor.B * 0.7f));
@@ -246,7 +246,7 @@ class MainMenu
            grayBackground, grayedOut, characterSize, font, _renderWindow);
         }
 
-        level03Highscore = new Text("Highscore: " + _highscoreData[2], font, (uint)(characterSize / 2));
+        level03Highscore = new Text("Highscore: " + _highscoreData[2], font, characterSize / 2);
         level03Highscore.Origin = new Vector2f(level03Highscore.GetGlobalBounds().Width / 2, level03Highscore.GetGlobalBounds().Height / 2);
         level03Highscore.Position = new Vector2f(level03Button.Position.X, level03Button.Position.Y - (level03Highscore.CharacterSize * 1.5f));
         level03Highscore.FillColor = new Color((byte)(level03Button.TextColor.R * 0.7f), (byte)(level03Button.TextColor.G * 0.7f), (byte)(level03Button.TextColor.B * 0.7f));

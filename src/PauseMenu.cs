@@ -147,7 +147,7 @@ class PauseMenu
 
         // Outlines the selected button; selector is kept within the list range by Selector and
         // reset to 0 after an action.
-        DrawObjects.MenuSelectorOutline((_buttonList[selector].Position), (int)_buttonList[selector].ButtonRect.GetGlobalBounds().Width,
+        DrawObjects.MenuSelectorOutline(_buttonList[selector].Position, (int)_buttonList[selector].ButtonRect.GetGlobalBounds().Width,
                                         (int)_buttonList[selector].ButtonRect.GetGlobalBounds().Height, 3, textColor, window);
     }
 

@@ -167,7 +167,7 @@ class PlayerProjectile : GameObject
     {
         _moveVector = new Vector2f(0.0f, 0.0f);
         projectileSprite.Position += (Utils.Normalize(new Vector2f(1.0f, enemyPosition.Y - projectileSprite.Position.Y)) * 70.0f);
-        projectileSprite.Scale = new Vector2f(1 * 1.0f, 1 * 1.0f);
+        projectileSprite.Scale = new Vector2f(1.0f, 1.0f);
     }
 
     /// <summary>

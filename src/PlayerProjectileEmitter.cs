@@ -212,7 +212,7 @@ class PlayerProjectileEmitter : GameObject
                     PlayerProjectile p = new PlayerProjectile(false); //not a classic projectile
                     p.Initialize();
                     p.SetSettings(
-                        position - new Vector2f(0, 0),
+                        position,
                         0,
                         new Vector2f(-1, 0));
 
@@ -224,7 +224,7 @@ class PlayerProjectileEmitter : GameObject
                     PlayerProjectile pp = new PlayerProjectile(false); //not a classic projectile
                     pp.Initialize();
                     pp.SetSettings(
-                        position - new Vector2f(0, 0),
+                        position,
                         0,
                         new Vector2f(1, 0));
 
@@ -284,7 +284,7 @@ class PlayerProjectileEmitter : GameObject
                     PlayerProjectile p = new PlayerProjectile(false); //not a classic projectile
                     p.Initialize();
                     p.SetSettings(
-                        position - new Vector2f(0, 0),
+                        position,
                         0,
                         new Vector2f(-1, 0));
 
@@ -294,7 +294,7 @@ class PlayerProjectileEmitter : GameObject
                     PlayerProjectile pp = new PlayerProjectile(false); //not a classic projectile
                     pp.Initialize();
                     pp.SetSettings(
-                        position - new Vector2f(0, 0),
+                        position,
                         0,
                         new Vector2f(1, 0));
 
