@@ -203,7 +203,6 @@ class Endscreen
         if (score >= scoreLimit)
         {
             scoreAddingDone = true;
-            score = scoreLimit;
             addingScore.Stop();
         }
     }
